@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DemoDirector : MonoBehaviour
+{
+	void Start () 
+	{
+
+    }
+}
