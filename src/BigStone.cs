@@ -18,8 +18,9 @@ public class BigStone : MonoBehaviour
 				// hits counts every floor contact point, but the effects fire only while it is
 				// still 0.
 				if(hits<1) {
-					if(crackPrefab!=null) {
+					if(crackPrefab==null) {
 						Debug.LogWarning("Assign crackPrefab to have a nicer earth collision fx");
+					} else {
 						GameObject fx = (Instantiate(crackPrefab)) as GameObject;
 						fx.transform.position = point.point;
 						fx.particleSystem.Play(true);

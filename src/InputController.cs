@@ -160,6 +160,9 @@ public class InputController : MonoBehaviour
 	void OnDisable()
 	{
 		FingerGestures.OnTap -= HandleOnTap;
+		FingerGestures.OnFingerDown -= HandleOnFingerDown;
+		FingerGestures.OnFingerMove -= HandleOnFingerMove;
+		FingerGestures.OnFingerStationary -= HandleOnFingerStationary;
 		FingerGestures.OnDoubleTap -= HandleOnDoubleTap;
 	}
 

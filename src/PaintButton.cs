@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PaintButton : MonoBehaviour
+{
+    public enum PaintType { Guidance, Red, Black }
+}
