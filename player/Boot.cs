@@ -65,6 +65,7 @@ public static class Boot
         blob.light = Add("LightParticles", blobObject.transform, typeof(ParticleSystem)).particleSystem;
         blob.trail = Add("Trail", blobObject.transform, typeof(ParticleSystem)).particleSystem;
         Add("Light", blobObject.transform, typeof(Light), typeof(BlobLight)).GetComponent<BlobLight>().blob = blob;
+        blobObject.GetComponent<BlobAutoPilot>().moveSpeed = 3;
         var blobAnimation = blobObject.GetComponent<BlobAnimation>();
         blobAnimation.drownFx = drown;
         blobAnimation.explosionFx = explosion;
@@ -82,7 +83,7 @@ public static class Boot
         mainCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
         mainCamera.GetComponent<SmoothFollowBlob>().blob = blob;
 
-        GameObject floor = Add("Floor", top, typeof(Floor));
+        GameObject floor = Add("Floor", top, typeof(Collider), typeof(Floor));
         floor.tag = "Floor";
         floor.transform.position = new Vector3(0, -5, 0);
         floor.GetComponent<Floor>().drownFx = drown;
