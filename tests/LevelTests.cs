@@ -200,5 +200,7 @@ public class LevelTests
         Assert.Equal("Level_2", isle.parent.name);
         Assert.False(Find("Stone").rigidbody.isKinematic);
         Assert.False(RecordsPanel.instance.label.enabled);
+        Assert.Equal(new Vector3(0, 5, -5), LoadingArea.instance.transform.position);
+        Assert.False(Find("LoadingScreen/PleaseWait").renderer.enabled);
     }
 }
