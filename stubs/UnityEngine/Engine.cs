@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static Dictionary<string, Action> levels = new Dictionary<string, Action>();
         internal static List<string> loads = new List<string>();
-        static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static int frame;
 
         public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
@@ -109,7 +109,7 @@ namespace UnityEngine
 
         internal static MethodInfo Method(Type type, string name, bool withArgument)
         {
-            string key = type.FullName + "." + name + withArgument;
+            var key = (type, name, withArgument);
             MethodInfo found;
             if (!methods.TryGetValue(key, out found))
             {
