@@ -44,9 +44,9 @@ public class BlobAutoPilot : MonoBehaviour
             // path curves while the turn catches up.
             blob.rootJoint.MovePosition(blob.rootJoint.position + (transform.forward * blob.speed * Time.deltaTime));
             
-            // The position move ends once Mathfxx.Approx accepts a tolerance of 0.5; the speed is
-            // left as it is.
-            if (Mathfxx.Approx(blob.transform.position, targetPosition, 0.5f))
+            // The position move ends once Mathfxx.Approx accepts a tolerance of 0.5, at the blob's
+            // height, since the move is horizontal only; the speed is left as it is.
+            if (Mathfxx.Approx(blob.transform.position, targetPosition.yat(blob.transform.position.y), 0.5f))
             {
                 movePosition = false;
             }
@@ -56,8 +56,8 @@ public class BlobAutoPilot : MonoBehaviour
         {
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime);
             
-            // The turn ends when Mathfxx.Approx accepts the Euler angles within 0.2.
-            if (Mathfxx.Approx(transform.rotation.eulerAngles, targetRotation.eulerAngles, 0.2f))
+            // The turn ends when the rotation is within 0.2 degrees of the target.
+            if (Quaternion.Angle(transform.rotation, targetRotation) <= 0.2f)
             {
                 moveRotation = false;
             }

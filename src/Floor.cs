@@ -30,7 +30,8 @@ public class Floor : MonoBehaviour
     
     void OnDestroy ()
     {
-        floor = null;
+        if (floor == this)
+            floor = null;
     }
 
     void OnCollisionEnter (Collision collision)

@@ -43,7 +43,8 @@ public class InputController : MonoBehaviour
 
 	void OnDestroy()
 	{
-		instance = null;
+		if (instance == this)
+			instance = null;
 	}
 
 	// Use this for initialization

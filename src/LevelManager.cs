@@ -75,9 +75,12 @@ public class LevelManager : MonoBehaviour {
 			Destroy(go);
 		}
 		if(LightmapSettings.lightmaps!=null) {
-			for(int i = 0; i < LightmapSettings.lightmaps.Length; i++) {
-				LightmapSettings.lightmaps[i] = null;
+			// The engine hands out a copy, so the cleared slots are assigned back.
+			LightmapData[] lightmaps = LightmapSettings.lightmaps;
+			for(int i = 0; i < lightmaps.Length; i++) {
+				lightmaps[i] = null;
 			}
+			LightmapSettings.lightmaps = lightmaps;
 		}
 		
 		Resources.UnloadUnusedAssets();

@@ -24,6 +24,7 @@ public class NoiseMaskClip : MonoBehaviour
             t += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
+        r.material.SetFloat(shaderValue, to);
 
         // Hides the renderer when fading to 0 or below.
         if (to <= 0)

@@ -31,14 +31,14 @@ public class StreamingConfiguration : MonoBehaviour
     #region Public helpers
     
     /// <summary>
-    /// A missing key logs a warning and returns 0. float.Parse follows the current culture and
-    /// throws on text it cannot parse.
+    /// A missing key logs a warning and returns 0. Values are read with a dot as decimal point,
+    /// whatever the device's culture; float.Parse throws on text it cannot parse.
     /// </summary>
     public static float GetFloat (string name)
     {
         if (instance.dictionary.ContainsKey(name))
         {
-            return float.Parse(instance.dictionary[name]);
+            return float.Parse(instance.dictionary[name], System.Globalization.CultureInfo.InvariantCulture);
         }
         else
         {

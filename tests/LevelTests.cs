@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,7 @@ public class LevelTests
         Assert.False(LevelManager.instance.focusOnFirstLoad);
         Assert.NotNull(LevelManager.instance.root.GetComponentInChildren<LevelScoreTracker>());
 
+        LightmapSettings.lightmaps = new[] { new LightmapData() };
         var order = new List<string>();
         for (int i = 0; i < 5; i++)
         {
@@ -28,6 +30,7 @@ public class LevelTests
             order.Add(LevelManager.currentLevelName);
         }
         Assert.Equal(new[] { "Level_Beginning1", "Level_1", "Level_2", "Level_3", "Level_1" }, order);
+        Assert.Null(LightmapSettings.lightmaps[0]);
         LevelManager.instance.LoadLevel("Level_3");
         World.Run(0.3f);
         Assert.Equal("Level_3", LevelManager.currentLevelName);
@@ -54,10 +57,16 @@ public class LevelTests
         World.Start("Level_1");
         World.Level("Level_1", root => { }, typeof(LevelMetrics));
         World.Level("Level_9", root => { }, typeof(LevelMetrics));
+        StreamingConfiguration.instance.dictionary["Level_1.GoldTime"] = "60.5";
+        CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
         World.Run(0.3f);
+        CultureInfo.CurrentCulture = culture;
         var metrics = LevelManager.instance.root.GetComponentInChildren<LevelMetrics>();
         Assert.Equal(90, metrics.silverTime);
-        Assert.Equal(60, metrics.goldTime);
+        Assert.Equal(60.5f, metrics.goldTime);
         LevelManager.instance.LoadLevel("Level_9");
         World.Run(0.3f);
         Assert.Equal(0, LevelManager.instance.root.GetComponentInChildren<LevelMetrics>().silverTime);

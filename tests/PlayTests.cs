@@ -151,6 +151,8 @@ public class PlayTests
         pilot.ignoreLive = true;
         Assert.True(World.RunUntil(() => !pilot.movePosition, 10));
         Assert.True(Vector3.Distance(blob.transform.position, new Vector3(3, 0, 12)) <= 0.5f);
+        pilot.MoveTo(new Vector3(3, 2, 18));
+        Assert.True(World.RunUntil(() => !pilot.movePosition, 10));
 
         blob.live = true;
         pilot.RotateTowards(blob.transform.position + new Vector3(-1000, 0, 0));

@@ -401,7 +401,9 @@ namespace UnityEngine
 
     public static class LightmapSettings
     {
-        public static LightmapData[] lightmaps;
+        // As in the engine, reading hands out a copy; only an assignment changes the slots.
+        static LightmapData[] slots;
+        public static LightmapData[] lightmaps { get { return slots == null ? null : (LightmapData[])slots.Clone(); } set { slots = value; } }
     }
 
     public struct LayerMask

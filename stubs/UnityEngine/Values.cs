@@ -169,6 +169,12 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            float dot = Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w);
+            return (float)Math.Acos(Math.Min(dot, 1)) * 2 * Mathf.Rad2Deg;
+        }
+
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
