@@ -36,7 +36,7 @@ public class BlobAutoPilot : MonoBehaviour
         {
             // Heading is rebuilt every frame toward the target flattened to the blob's height, so
             // only horizontal direction counts.
-            targetRotation = Quaternion.LookRotation(targetPosition.yat(blob.transform.position.y) - blob.transform.position, blob.transform.up);
+            targetRotation = Quaternion.LookRotation(targetPosition.WithYAt(blob.transform.position.y) - blob.transform.position, blob.transform.up);
             transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime);
             // Speed eases toward moveSpeed at roughly twice the frame fraction per frame.
             blob.speed = Mathf.Lerp(blob.speed, moveSpeed, Time.deltaTime * 2);
@@ -46,7 +46,7 @@ public class BlobAutoPilot : MonoBehaviour
             
             // The position move ends once Mathfxx.Approx accepts a tolerance of 0.5, at the blob's
             // height, since the move is horizontal only; the speed is left as it is.
-            if (Mathfxx.Approx(blob.transform.position, targetPosition.yat(blob.transform.position.y), 0.5f))
+            if (Mathfxx.Approx(blob.transform.position, targetPosition.WithYAt(blob.transform.position.y), 0.5f))
             {
                 movePosition = false;
             }
@@ -72,13 +72,13 @@ public class BlobAutoPilot : MonoBehaviour
 	public void RotateTowards (Vector3 point)
 	{
 	    point = point.WithYAt(blob.transform.position.y);
-	    targetRotation = Quaternion.LookRotation(point.yat(blob.transform.position.y) - blob.transform.position, blob.transform.up);
+	    targetRotation = Quaternion.LookRotation(point.WithYAt(blob.transform.position.y) - blob.transform.position, blob.transform.up);
         moveRotation = true;
 	}
     
     public void MoveTo (Vector3 point)
     {
-        targetRotation = Quaternion.LookRotation(point.yat(blob.transform.position.y) - blob.transform.position, blob.transform.up);
+        targetRotation = Quaternion.LookRotation(point.WithYAt(blob.transform.position.y) - blob.transform.position, blob.transform.up);
         targetPosition = point;
         movePosition = true;
     }

@@ -7,11 +7,6 @@ public static class Extensions
         return new Vector3(v.x, y, v.z);
     }
 
-    public static Vector3 yat (this Vector3 v, float y)
-    {
-        return WithYAt(v, y);
-    }
-
     public static Vector3 WithChangedY (this Vector3 v, float y)
     {
         return WithYAt(v, y);

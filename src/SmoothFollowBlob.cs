@@ -81,7 +81,7 @@ public class SmoothFollowBlob : MonoBehaviour
         Vector3 point = (target.position + new Vector3(0, height, 0));
         // Focus floors the camera at the full height, without the padding.
         if (point.y < height)
-            point = point.yat(height);
+            point = point.WithYAt(height);
         
         transform.position = point;
     }
