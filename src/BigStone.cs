@@ -21,7 +21,7 @@ public class BigStone : MonoBehaviour
 					if(crackPrefab==null) {
 						Debug.LogWarning("Assign crackPrefab to have a nicer earth collision fx");
 					} else {
-						GameObject fx = (Instantiate(crackPrefab)) as GameObject;
+						GameObject fx = Instantiate(crackPrefab) as GameObject;
 						fx.transform.position = point.point;
 						fx.particleSystem.Play(true);
 					}

@@ -53,7 +53,7 @@ public class BlobAnimation : MonoBehaviour
     
 	public void OnBlobTouchedFloor ()
 	{
-	    GameObject tfx = HierarchicalPrefabUtility.Instantiate(drownFx) as GameObject;
+	    GameObject tfx = HierarchicalPrefabUtility.Instantiate(drownFx);
 	    // Places the splash at the blob's horizontal position, one unit above the lava surface. A
 	    // scene object named "Lava" must exist.
 	    tfx.transform.position = (transform.position.WithYAt(GameObject.Find("Lava").transform.position.y)) + new Vector3(0, 1, 0);
@@ -62,7 +62,7 @@ public class BlobAnimation : MonoBehaviour
 	
 	public void OnKillRockDamage (GameObject sender)
 	{
-        GameObject tfx = HierarchicalPrefabUtility.Instantiate(explosionFx, transform.position, transform.rotation) as GameObject;
+        GameObject tfx = HierarchicalPrefabUtility.Instantiate(explosionFx, transform.position, transform.rotation);
         // Parented so the effect moves with the blob.
         tfx.transform.parent = transform;
         blob.audio.clip = blobExplosionSound;
@@ -73,7 +73,7 @@ public class BlobAnimation : MonoBehaviour
 	
 	public void OnEnergyLostDamage (GameObject sender)
 	{
-        GameObject tfx = HierarchicalPrefabUtility.Instantiate(dissolveFx, transform.position, transform.rotation) as GameObject;
+        GameObject tfx = HierarchicalPrefabUtility.Instantiate(dissolveFx, transform.position, transform.rotation);
         tfx.transform.parent = transform;
         blob.audio.clip = blobDissolveSound;
         blob.audio.pitch = 1;

@@ -13,7 +13,7 @@ public class BlueStateTransition : BlobStateTransition
         blob.targetIdleSpeed = 2.5f;
 
         // Needs a "BlueStateTransitionFx" resource with a child ParticleSystem.
-        fx = HierarchicalPrefabUtility.Instantiate(Resources.Load("BlueStateTransitionFx") as GameObject, blob.transform.position, blob.transform.rotation) as GameObject;
+        fx = HierarchicalPrefabUtility.Instantiate(Resources.Load("BlueStateTransitionFx") as GameObject, blob.transform.position, blob.transform.rotation);
         fx.transform.position = blob.transform.position;
         fx.transform.forward = blob.transform.forward;
         fx.GetComponentInChildren<ParticleSystem>().Play(true);

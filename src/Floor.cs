@@ -58,7 +58,7 @@ public class Floor : MonoBehaviour
     
     IEnumerator MakeDissolveFx (ContactPoint point)
     {
-        GameObject tfx = HierarchicalPrefabUtility.Instantiate(drownFx) as GameObject;
+        GameObject tfx = HierarchicalPrefabUtility.Instantiate(drownFx);
         tfx.transform.position = point.point.WithYAt(GameObject.Find("Lava").transform.position.y) + new Vector3(0, 1, 0);
         tfx.GetComponentInChildren<ParticleSystem>().Play(true);
 

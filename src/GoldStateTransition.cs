@@ -12,7 +12,7 @@ public class GoldStateTransition : BlobStateTransition
         blob.targetTint2 = new Color(1f, 0.7294118f, 0.1254902f);
         blob.targetIdleSpeed = 3f;
 
-        fx = HierarchicalPrefabUtility.Instantiate(Resources.Load("GoldStateTransitionFx") as GameObject, blob.transform.position, blob.transform.rotation) as GameObject;
+        fx = HierarchicalPrefabUtility.Instantiate(Resources.Load("GoldStateTransitionFx") as GameObject, blob.transform.position, blob.transform.rotation);
         fx.transform.position = blob.transform.position;
         
         Destroy(this, 4);

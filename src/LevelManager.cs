@@ -68,7 +68,7 @@ public class LevelManager : MonoBehaviour {
 	private IEnumerator ClearRoot() {
 		Root.root.BroadcastMessage("OnBeforeLevelUnloaded", SendMessageOptions.DontRequireReceiver);
 		for(int i = 0; i < root.childCount; i++) {
-			GameObject go = (root.GetChild(i)).gameObject;
+			GameObject go = root.GetChild(i).gameObject;
 			// Deactivating first hides the object right away, because Destroy takes effect only at
 			// the end of the frame.
 			go.SetActive(false);

@@ -11,7 +11,7 @@ public class RedStateTransition : BlobStateTransition
         blob.targetTint2 = new Color(0.972549f, 1f, 0.05882353f);
         blob.targetIdleSpeed = 5.5f;
 
-        fx = HierarchicalPrefabUtility.Instantiate(Resources.Load("RedStateTransitionFx") as GameObject, blob.transform.position, blob.transform.rotation) as GameObject;
+        fx = HierarchicalPrefabUtility.Instantiate(Resources.Load("RedStateTransitionFx") as GameObject, blob.transform.position, blob.transform.rotation);
         fx.transform.position = blob.transform.position;
         
         Destroy(this, 4);
