@@ -31,7 +31,7 @@ public class LandingZoneLevelTransition : MonoBehaviour
 		RecordsPanel.instance.Show();
 		// The isle first rises to the exit height over this fixed time; the wait below adds 0.2 s
 		// so the tween has finished.
-		duration = 8.0f; // 8
+		duration = 8.0f;
 		iTween.MoveTo(landingIsle,
 			iTween.Hash(
 				"position", landingIsle.rigidbody.position.WithYAt(exitFlyTowards.transform.position.y),
